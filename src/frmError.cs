@@ -27,9 +27,12 @@ namespace LordaTo
 				components.Dispose();
 			}
 			base.Dispose(disposing);
-			// Closing this form always ends the whole process with exit code -1, because Dispose
-			// runs here, so it must only be shown for fatal errors.
-			Environment.Exit(-1);
+			// Closing this form ends the whole process with exit code -1 when Dispose is called
+			// (disposing is true), so it must only be shown for fatal errors.
+			if (disposing)
+			{
+				Environment.Exit(-1);
+			}
 		}
 
 		private void InitializeComponent()
@@ -125,9 +128,7 @@ namespace LordaTo
 				}
 				else if (vs.Version.Minor.Equals(10))
 				{
-					// Revision is an int, so its string can never equal "2222A" and this branch is
-					// never taken.
-					if (vs.Version.Revision.ToString().Equals("2222A"))
+					if (vs.Version.Build.Equals(2222))
 					{
 						return "Win98 Second Edition";
 					}

@@ -54,6 +54,7 @@ namespace LordaTo
 					catch
 					{
 						System.Windows.Forms.Application.DoEvents();
+						throw;
 					}
 				}
 			}

@@ -98,9 +98,10 @@ namespace LordaTo
 			MainClass.WaitCursor(this);
 			txtError.Text = ErrorMsg(e).ToString();
 			MainClass.DefaultCursor(this);
-			// ShowDialog blocks until the user closes the form, so the caller never continues past
-			// ReportError.
+			// ShowDialog blocks until the user closes the form, however it is closed; disposing it then
+			// ends the process, so the caller never continues past ReportError.
 			this.ShowDialog();
+			this.Dispose();
 		}
 
 		private System.Text.StringBuilder ErrorMsg(Exception e)

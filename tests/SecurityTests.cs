@@ -16,24 +16,18 @@ namespace LordaTo
 		}
 
 		[Fact]
-		public void ReportErrorShowsTitleMessageAndStackTrace()
+		public void ReportErrorShowsTheErrorAndEndsTheProcessWhenTheWindowIsClosed()
 		{
-			System.Exception pError;
-			try
-			{
-				throw new System.InvalidOperationException("test failure");
-			}
-			catch (System.Exception e)
-			{
-				pError = e;
-			}
-			frmError pForm = new frmError();
-			pForm.Shown += (sender, e) => pForm.Close();
-			pForm.ReportError(pError);
-			Assert.Contains("Program: Directory Password Security\r\n", pForm.txtError.Text);
-			Assert.Contains("Message: test failure\r\n", pForm.txtError.Text);
-			Assert.Contains(pError.StackTrace, pForm.txtError.Text);
-			Assert.NotNull(pForm.cmdClose.Image);
+			System.Diagnostics.ProcessStartInfo pInfo = new System.Diagnostics.ProcessStartInfo("csharp", "-r:" + typeof(frmError).Assembly.Location + " -r:System.Windows.Forms -e 'var f = new LordaTo.frmError(); f.Shown += (s, a) => { System.Console.Write(f.Controls[2].Text); f.Close(); }; try { throw new System.InvalidOperationException(\"test failure\"); } catch (System.Exception x) { f.ReportError(x); } System.Console.Write(\"returned\");'");
+			pInfo.UseShellExecute = false;
+			pInfo.RedirectStandardOutput = true;
+			System.Diagnostics.Process pProcess = System.Diagnostics.Process.Start(pInfo);
+			string strOutput = pProcess.StandardOutput.ReadToEnd();
+			pProcess.WaitForExit();
+			Assert.StartsWith("Program: Directory Password Security\r\n", strOutput);
+			Assert.Contains("Message: test failure\r\n", strOutput);
+			Assert.DoesNotContain("returned", strOutput);
+			Assert.Equal(255, pProcess.ExitCode);
 		}
 
 		[Fact]

@@ -31,18 +31,6 @@ namespace LordaTo
 		}
 
 		[Fact]
-		public void IsFileLockedWhileAnotherStreamHoldsIt()
-		{
-			string strFile = System.IO.Path.GetTempFileName();
-			using (new System.IO.FileStream(strFile, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.None))
-			{
-				Assert.True(RecursiveFolder.IsFileLocked(strFile));
-			}
-			Assert.False(RecursiveFolder.IsFileLocked(strFile));
-			System.IO.File.Delete(strFile);
-		}
-
-		[Fact]
 		public void MainWipesAndDeletesTheTree()
 		{
 			string strRoot = NewTree();

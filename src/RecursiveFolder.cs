@@ -16,9 +16,7 @@ namespace LordaTo
 					GetRecursiveObjects(folder.FullName, ref arrFolders, ref arrFiles, ref arrLockedFiles);
 				}
 
-				System.IO.FileInfo[] fileInfo = dirInfo.GetFiles();
-
-				foreach (System.IO.FileInfo file in fileInfo)
+				foreach (System.IO.FileInfo file in dirInfo.GetFiles())
 				{
 					if (IsFileLocked(file.FullName))
 					{
@@ -41,11 +39,9 @@ namespace LordaTo
 				else
 				{
 					System.IO.DirectoryInfo[] arrDirInfo = pRootFolder.GetDirectories();
-					System.IO.DirectoryInfo pInfo;
-					for (int i = arrDirInfo.Length - 1; i >= 0; i += -1)
+					for (int i = arrDirInfo.Length - 1; i >= 0; i--)
 					{
-						pInfo = arrDirInfo[i];
-						DeleteRecursiveFolders(pInfo.FullName);
+						DeleteRecursiveFolders(arrDirInfo[i].FullName);
 					}
 					try
 					{
@@ -62,7 +58,7 @@ namespace LordaTo
 
 		public static void DeleteRecursiveFiles(ref System.Collections.ArrayList arrFiles)
 		{
-			for (int i = 0; i <= arrFiles.Count - 1; i++)
+			for (int i = 0; i < arrFiles.Count; i++)
 			{
 				MainClass.WipeFile(arrFiles[i].ToString());
 				System.Windows.Forms.Application.DoEvents();
@@ -88,7 +84,7 @@ namespace LordaTo
 			}
 			catch
 			{
-				if (!(fs == null))
+				if (fs != null)
 				{
 					fs.Close();
 				}

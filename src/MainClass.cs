@@ -32,11 +32,6 @@ namespace LordaTo
 			}
 		}
 
-		public static char Chr(int intCode)
-		{
-			return System.Convert.ToChar(intCode);
-		}
-
 		public static void WaitCursor(System.Windows.Forms.Form pForm)
 		{
 			pForm.Cursor = System.Windows.Forms.Cursors.WaitCursor;

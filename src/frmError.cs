@@ -109,11 +109,10 @@ namespace LordaTo
 			System.Text.StringBuilder str = new System.Text.StringBuilder();
 			str.Append("Program: " + App.AppTitle() + MainClass.vbCrLf);
 			str.Append(".Net Framework: " + System.Environment.Version + MainClass.vbCrLf);
-			// CR+LF is built from character codes here, the same line break as vbCrLf above.
-			str.Append("OS: " + Get_OS_Version() + MainClass.Chr(13) + MainClass.Chr(10));
-			str.Append("Message: " + e.Message + MainClass.Chr(13) + MainClass.Chr(10));
-			str.Append("Source: " + e.Source + MainClass.Chr(13) + MainClass.Chr(10));
-			str.Append("Stack Trace: " + e.StackTrace + MainClass.Chr(13) + MainClass.Chr(10));
+			str.Append("OS: " + Get_OS_Version() + MainClass.vbCrLf);
+			str.Append("Message: " + e.Message + MainClass.vbCrLf);
+			str.Append("Source: " + e.Source + MainClass.vbCrLf);
+			str.Append("Stack Trace: " + e.StackTrace + MainClass.vbCrLf);
 			return str;
 		}
 

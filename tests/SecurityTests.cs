@@ -18,7 +18,7 @@ namespace LordaTo
 		[Fact]
 		public void ReportErrorShowsTheErrorAndEndsTheProcessWhenTheWindowIsClosed()
 		{
-			System.Diagnostics.ProcessStartInfo pInfo = new System.Diagnostics.ProcessStartInfo("csharp", "-r:" + typeof(frmError).Assembly.Location + " -r:System.Windows.Forms -e 'var f = new LordaTo.frmError(); f.Shown += (s, a) => { System.Console.Write(f.Controls[2].Text); f.Close(); }; try { throw new System.InvalidOperationException(\"test failure\"); } catch (System.Exception x) { f.ReportError(x); } System.Console.Write(\"returned\");'");
+			System.Diagnostics.ProcessStartInfo pInfo = new System.Diagnostics.ProcessStartInfo("csharp", "-r:" + typeof(frmError).Assembly.Location + " -r:System.Windows.Forms -e 'LordaTo.frmError pForm = new LordaTo.frmError(); pForm.Shown += (sender, e) => { System.Console.Write(pForm.Controls[2].Text); pForm.Close(); }; try { throw new System.InvalidOperationException(\"test failure\"); } catch (System.Exception pException) { pForm.ReportError(pException); } System.Console.Write(\"returned\");'");
 			pInfo.UseShellExecute = false;
 			pInfo.RedirectStandardOutput = true;
 			System.Diagnostics.Process pProcess = System.Diagnostics.Process.Start(pInfo);
